@@ -79,7 +79,7 @@ public class GUIManager : MonoBehaviour
     
     public void OnQuit()
     {
-        
+        GameManager.Instance.mainstate = GameManager.MainStates.QUIT;
     }
 
     public void OnResume()
