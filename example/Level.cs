@@ -60,6 +60,7 @@ public static class Level {
 		}
 
 		GameObject segment = new GameObject("RoadSegment");
+		Child(segment, "EndPoint").transform.localPosition = new Vector3(0, 0, 10000);
 		Engine.Prefab(segment);
 		GameObject road = new GameObject("SegmentTrigger");
 		road.AddComponent<Collider>();

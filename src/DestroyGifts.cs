@@ -39,7 +39,7 @@ public class DestroyGifts : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		transform.Rotate (new Vector3(transform.rotation.x,transform.rotation.y + rotationSpeed, transform.rotation.z));
+		transform.Rotate (new Vector3(0, rotationSpeed, 0));
 
 		if (giftTriggered == true) {
 			

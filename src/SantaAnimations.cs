@@ -26,7 +26,8 @@ public class SantaAnimations : MonoBehaviour {
 		
 		santaAnimation.SetInteger ("Boosting",1);
 		// Invoke looks the method up by its name string, so renaming MovingIdleAnimation breaks
-		// the reset. Each tap schedules its own reset 2 s later.
+		// the reset. Each tap cancels the earlier reset and schedules its own 2 s later.
+		CancelInvoke ("MovingIdleAnimation");
 		Invoke ("MovingIdleAnimation", 2.0f);
 	}
 

@@ -37,11 +37,12 @@ public class SegmentGenerator : MonoBehaviour {
 	public void GenerateNewSegement() {
 		
 
-				// Each new segment spawns where the last one was created. The clone then becomes
-				// endPointPosition, so the next one spawns from it.
-				endPointPosition = Instantiate (roadSegment,
+				// Each new segment spawns at the end point, and the clone's own EndPoint child
+				// becomes the next one, so the road goes on from the end of the last segment.
+				currentSegment = Instantiate (roadSegment,
 			                                 endPointPosition.transform.position, 
 			                                 Quaternion.identity) as GameObject;
+				endPointPosition = currentSegment.transform.Find ("EndPoint").gameObject;
 
        }
 	// Update is called once per frame

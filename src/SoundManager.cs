@@ -62,9 +62,6 @@ public class SoundManager : MonoBehaviour
         PlayerPrefs.SetInt("music", 0);
 		musciOffButton.SetActive(true);
         MusicOnOff();
-        // The music toggle also rewrites the "sound" key through SoundON, so both settings change
-        // together.
-        SoundON();
     }
 
     public void MusicOFF()
@@ -72,8 +69,6 @@ public class SoundManager : MonoBehaviour
         PlayerPrefs.SetInt("music", 1);
 		musciOffButton.SetActive(false);
         MusicOnOff();
-        // The same applies here: this also writes "sound" through SoundOFF.
-        SoundOFF();
     }
 
     public void MusicOnOff()

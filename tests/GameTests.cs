@@ -256,10 +256,13 @@ public class GameTests {
 		Assert.False(sound.s1[0].mute || sound.soundOffButton.activeSelf);
 
 		Do("click SoundManager.MusicON");
-		Assert.True(sound.m1[0].mute && sound.m1[1].mute && sound.musciOffButton.activeSelf && sound.s1[0].mute);
-		Do("click SoundManager.MusicOFF");
-		Assert.False(sound.m1[1].mute || sound.musciOffButton.activeSelf || sound.s1[0].mute);
+		Assert.True(sound.m1[0].mute && sound.m1[1].mute && sound.musciOffButton.activeSelf);
+		Assert.False(sound.s1[0].mute);
+		Do("click SoundManager.SoundON", "click SoundManager.MusicOFF");
+		Assert.False(sound.m1[1].mute || sound.musciOffButton.activeSelf);
+		Assert.True(sound.s1[0].mute);
 		Assert.Equal(1, PlayerPrefs.GetInt("music"));
+		Assert.Equal(0, PlayerPrefs.GetInt("sound"));
 	}
 
 	[Fact]
@@ -341,11 +344,12 @@ public class GameTests {
 	[Fact]
 	public void EndlessRoadAndOneCanvasAcrossReloads() {
 		Start("click GUIManager.OnPlay", "hit SegmentGenerator");
-		GameObject segment = SegmentGenerator.Instance.endPointPosition;
+		GameObject segment = SegmentGenerator.Instance.currentSegment;
 		Assert.Equal("RoadSegment(Clone)", segment.name);
 		Assert.Equal(10000, segment.transform.position.z);
 		Do("hit SegmentGenerator");
-		Assert.NotSame(segment, SegmentGenerator.Instance.endPointPosition);
+		Assert.Equal(20000, SegmentGenerator.Instance.currentSegment.transform.position.z);
+		Assert.Equal(30000, SegmentGenerator.Instance.endPointPosition.transform.position.z);
 		GameObject terrain = Object.FindObjectOfType<DeletePreviousSegment>().currentTerrain;
 		Do("hit DeletePreviousSegment");
 		Assert.False(terrain);
