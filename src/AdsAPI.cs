@@ -56,8 +56,8 @@ public class AdsAPI : MonoBehaviour {
 
     void Awake(){
         instance = this;
-        // -1 equals SleepTimeout.NeverSleep, keeping the screen on while the app runs.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen on while the app runs.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         DontDestroyOnLoad(this);
     }
 
